@@ -30,7 +30,7 @@ public class Common : MonoBehaviour {
 
 	#region move ball local position and destroy
 	/// <summary>
-	/// Same motion as moveTolocal. This method only moves the jewel and does not destroy it.
+	/// Same motion as moveTolocal, then the jewel's object is destroyed.
 	/// </summary>
 	public static IEnumerator moveTolocalDestroy(JewelObj Obj, Vector3 _endLocalposition, float _time)
 	{
@@ -47,6 +47,7 @@ public class Common : MonoBehaviour {
 		}
 
 		Obj.transform.localPosition = _endLocalposition;
+		Destroy (Obj.gameObject);
 	}
 	#endregion
 

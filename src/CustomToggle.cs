@@ -14,4 +14,7 @@ public class CustomToggle : MonoBehaviour
 	[SerializeField]
 	public myToggleEvent OnClick;
 
+	void OnMouseDown () {
+		OnClick.Invoke ();
+	}
 }

@@ -13,8 +13,8 @@ public class Item : MonoBehaviour {
 	
 	public void SetItem (MoreVo _item) {
 		item = _item;
-		// Text of limit characters or more is cut to limit characters plus "...". For example, a
-		// 15-character title becomes 18 characters.
+		// Text longer than limit characters is cut to limit characters plus "...". For example, a
+		// 16-character title becomes 18 characters.
 		Description.text = getLimit(item.description, DES_CHAR_LIMIT);
 		Title.text = getLimit(item.title, TITLE_CHAR_LIMIT);
 		// star must be an integer string, or int.Parse throws.
@@ -45,7 +45,7 @@ public class Item : MonoBehaviour {
 	}
 
 	private string getLimit(string input, int limit){
-		if (input.Length >= limit) {
+		if (input.Length > limit) {
 			int length = limit;
 			return input.Substring(0, length) + "...";
 		}

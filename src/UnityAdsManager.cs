@@ -48,9 +48,10 @@ public class UnityAdsManager : MonoBehaviour {
 			Debug.Log("Ad skipped. Son, I am dissapointed in you");
 			break;
 		case ShowResult.Finished:
-			// Only a finished ad adds the coin field to the cart. Failed or skipped ads grant
-			// nothing.
+			// Only a finished ad adds the coin field to the cart, saved at once. Failed or skipped
+			// ads grant nothing.
 			FreeCoinHandler.cart.coin += coin; 
+			FreeCoinHandler.SaveDataToPlayerPref (FreeCoinHandler.cart);
 			Debug.Log("Ad Finished. Rewarding player...");
 			break;
 		}

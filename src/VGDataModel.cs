@@ -77,3 +77,31 @@ public class AdsUnity{
 	/// </summary>
 	public string rewardedVideoZone = "rewardedVideoZone";
 }
+
+[System.Serializable]
+public class FacebookShare
+{
+	public string link;
+	public string name;
+	public string caption;
+	public string description;
+	public string picture;
+}
+
+[System.Serializable]
+public class TwiterShare
+{
+	public string message;
+	public Texture2D twitterImage;
+}
+
+[System.Serializable]
+public class RateReward
+{
+}
+
+[System.Serializable]
+public class VideoReward
+{
+	public int coin;
+}

@@ -76,6 +76,7 @@ public class VGLib : MonoBehaviour {
 
 		if(Advertisement.IsReady(dataInfo.adsUnity.rewardedVideoZone)) {
 			Advertisement.Show(dataInfo.adsUnity.rewardedVideoZone, options);
+			StartCoroutine(WaitForAd());
 		}
 	}
 

@@ -63,11 +63,10 @@ public class VungleController : MonoBehaviour {
 	}
 
 	public void MinusCoin(int coin){
-		// This changes only the stored "coin" key, not FreeCoinHandler.cart. The result can go
+		// The coins are taken off the shared cart, which is saved at once. The result can go
 		// below zero.
-		int nCoin = PlayerPrefs.GetInt ("coin", 0);
-		nCoin -= coin;
-		PlayerPrefs.SetInt ("coin", nCoin);
+		FreeCoinHandler.cart.coin -= coin;
+		FreeCoinHandler.SaveDataToPlayerPref (FreeCoinHandler.cart);
 	}
 
 	IEnumerator IEIncCoins(int coins, int start){

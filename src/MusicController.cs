@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MusicController : MonoBehaviour {
+	public static MusicController Music;
+	public AudioSource audiosource;
+
+	void Awake () {
+		Music = this;
+	}
+}
