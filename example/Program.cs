@@ -57,7 +57,8 @@ public static class Program
 
 	/// <summary>
 	/// A tap on a button wired to a public method (or property) of the object or of one of its
-	/// scripts; a method that returns IEnumerator is started as a coroutine. Then one frame.
+	/// scripts; a method that returns IEnumerator is started as a coroutine, another answer is
+	/// printed. Then one frame.
 	/// </summary>
 	static void Tap (string objectName, string methodName, string[] args)
 	{
@@ -73,8 +74,11 @@ public static class Program
 			if (method == null)
 				continue;
 			object[] values = method.GetParameters ().Select ((p, i) => i < args.Length ? Argument (args [i], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray ();
-			if (method.Invoke (target, values) is IEnumerator routine)
+			object result = method.Invoke (target, values);
+			if (result is IEnumerator routine)
 				((MonoBehaviour)target).StartCoroutine (routine);
+			else if (result != null)
+				Console.WriteLine (methodName + " answers " + result);
 			Frame ();
 			return;
 		}

@@ -38,6 +38,7 @@ public class SocialController
 	public void PostFB ()
 	{
 		if (SocialController.IsAuntificated) {
+			SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction -= OnPostFBComplete;
 			SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction += OnPostFBComplete;
 			SA_Singleton<SPFacebook>.instance.Post (string.Empty, 
 			                                       VGLib.vgLib.dataInfo.facebook_share.link,
@@ -50,6 +51,7 @@ public class SocialController
 			                                       string.Empty);
 			                                       
 		} else {
+			SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction -= OnAuthThenPost;
 			SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction += OnAuthThenPost;
 			SA_Singleton<SPFacebook>.instance.Login ();
 		}
