@@ -57,17 +57,18 @@ public static class Program
 
 	/// <summary>
 	/// A tap on a button wired to a public method (or property) of the object or of one of its
-	/// scripts; a method that returns IEnumerator is started as a coroutine, another answer is
+	/// scripts, or of a plain class's static instance (SocialController); a method that returns IEnumerator is started as a coroutine, another answer is
 	/// printed. Then one frame.
 	/// </summary>
 	static void Tap (string objectName, string methodName, string[] args)
 	{
 		GameObject go = LevelScene.Find (objectName);
-		if (go == null) {
+		object instance = typeof (VGLib).Assembly.GetType (objectName)?.GetField ("instance")?.GetValue (null);
+		if (go == null && instance == null) {
 			Console.WriteLine ("No object named " + objectName);
 			return;
 		}
-		foreach (object target in new object[] { go }.Concat (go.GetComponents<Component> ())) {
+		foreach (object target in go == null ? new [] { instance } : new object[] { go }.Concat (go.GetComponents<Component> ())) {
 			MethodInfo method = target.GetType ().GetMethods ()
 				.Where (m => (m.Name == methodName || m.Name == "set_" + methodName) && m.GetParameters ().Length >= args.Length)
 				.OrderBy (m => m.GetParameters ().Length).FirstOrDefault ();

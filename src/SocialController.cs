@@ -15,7 +15,7 @@ public class SocialController
 	public static SocialController instance = null;
 
 	/// <summary>
-	/// Static login flags, set by OnAuth and OnAuthThenPost.
+	/// Static login flags, set by OnAuth and OnAuthThenPost; LogoutFB clears IsAuntificated.
 	/// </summary>
 	public static bool IsAuntificated = false;
 	public static bool IsInitialized = false;
@@ -29,6 +29,7 @@ public class SocialController
 	public void LogoutFB ()
 	{
 		SA_Singleton<SPFacebook>.instance.Logout ();
+		IsAuntificated = false;
 	}
 
 	/// <summary>
@@ -38,7 +39,6 @@ public class SocialController
 	public void PostFB ()
 	{
 		if (SocialController.IsAuntificated) {
-			SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction -= OnPostFBComplete;
 			SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction += OnPostFBComplete;
 			SA_Singleton<SPFacebook>.instance.Post (string.Empty, 
 			                                       VGLib.vgLib.dataInfo.facebook_share.link,
@@ -51,7 +51,6 @@ public class SocialController
 			                                       string.Empty);
 			                                       
 		} else {
-			SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction -= OnAuthThenPost;
 			SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction += OnAuthThenPost;
 			SA_Singleton<SPFacebook>.instance.Login ();
 		}
@@ -59,6 +58,7 @@ public class SocialController
 
 	private void OnPostFBComplete (FBResult rs)
 	{
+		SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction -= OnPostFBComplete;
 		if (rs.Error == null){
 			// The analytics event is sent only when the post has no error.
 			VGLib.vgLib.GA.LogEvent (new EventHitBuilder ().SetEventAction ("Click").SetEventCategory ("Social").SetEventLabel ("facebook-share-successfull").SetEventValue (1).Validate ());
@@ -100,10 +100,11 @@ public class SocialController
 	}
 	
 	/// <summary>
-	/// If the login fails, no post is made.
+	/// Serves one share: if the login fails, no post is made.
 	/// </summary>
 	private void OnAuthThenPost (FBResult result)
 	{
+		SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction -= OnAuthThenPost;
 		if (SA_Singleton<SPFacebook>.instance.IsLoggedIn) {
 			IsAuntificated = true;
 			PostFB ();

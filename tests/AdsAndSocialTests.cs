@@ -101,8 +101,7 @@ public class AdsAndSocialTests
 	{
 		Game.Load ();
 		SPFacebook facebook = SA_Singleton<SPFacebook>.instance;
-		facebook.Logout ();
-		SocialController.IsAuntificated = false;
+		SocialController.instance.LogoutFB ();
 		int posts = 0, hits = VGLib.vgLib.GA.hits.Count;
 		Action<FBResult> count = result => posts++;
 		facebook.OnPostingCompleteAction += count;
@@ -120,6 +119,12 @@ public class AdsAndSocialTests
 		Assert.True (SocialController.IsAuntificated);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.Equal ("event Social / Click / facebook-share-successfull / 1", VGLib.vgLib.GA.hits.Last ());
+		int hits = VGLib.vgLib.GA.hits.Count;
+		SocialController.instance.LogoutFB ();
+		Assert.False (SocialController.IsAuntificated);
+		SocialController.instance.LoginFB ();
+		Assert.True (SocialController.IsAuntificated);
+		Assert.Equal (hits, VGLib.vgLib.GA.hits.Count);
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 public class BoardTests
 {
 	[Fact]
-	public void MoveFromListWalksTheWaypointsAndFreesTheJewelAfterLanding ()
+	public void MoveFromListAndMoveFromLocalLandTheJewelAndFreeItAfterwards ()
 	{
 		Game.Load ();
 		JewelObj jewel = Game.Get<JewelObj> ("Jewel");
@@ -22,6 +22,12 @@ public class BoardTests
 		Game.Wait (0.2f);
 		Assert.True (jewel.collider2D.enabled);
 		Assert.False (jewel.isMove);
+
+		jewel.StartCoroutine (Common.moveFromLocal (jewel, new Vector2 (1f, -2f), 10f));
+		Assert.False (jewel.collider2D.enabled);
+		Game.Wait (0.6f);
+		Game.Near (new Vector3 (1f, -2f, 0f), jewel.transform.localPosition);
+		Assert.True (jewel.collider2D.enabled);
 	}
 
 	[Fact]
