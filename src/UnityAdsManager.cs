@@ -10,9 +10,9 @@ public class UnityAdsManager : MonoBehaviour {
 
 	public string rewardedVideoZone = "rewardedVideoZone";
 
-	// Use this for initialization
+	// Use this for initialization: the id of the platform, with test ads only in debug builds
 	private void Awake() {
-		Advertisement.Initialize(unityAdsAndroid, true);
+		Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? unityAdsIOS : unityAdsAndroid, Debug.isDebugBuild);
 	}
 
 	public void ShowUnityAds(){

@@ -39,7 +39,7 @@ public class VGLib : MonoBehaviour {
 
 		// This still runs on a copy being destroyed, because Destroy takes effect at the end of
 		// the frame. It reads settings from the surviving vgLib, not from this copy.
-		Advertisement.Initialize(vgLib.dataInfo.adsUnity.unityAdsAndroid, vgLib.dataInfo.adsUnity.isTest);
+		Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? vgLib.dataInfo.adsUnity.unityAdsIOS : vgLib.dataInfo.adsUnity.unityAdsAndroid, vgLib.dataInfo.adsUnity.isTest);
 	}
 	
 	void Start () {

@@ -1,5 +1,6 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service: an ad shows for one frame,
-// then reports its result, Finished unless a test sets testResult.
+// Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service: it keeps the game id and test
+// mode it was initialised with; an ad shows for one frame, then reports its result, Finished unless
+// a test sets testResult.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,12 +15,16 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		public static string gameId { get; private set; }
+		public static bool testMode { get; private set; }
 		public static bool isShowing { get; private set; }
 		public static ShowResult testResult = ShowResult.Finished;
 
 		public static void Initialize (string appId, bool testMode)
 		{
 			initialized = true;
+			gameId = appId;
+			Advertisement.testMode = testMode;
 			Debug.Log ("Unity Ads: initialised " + appId + (testMode ? " (test mode)" : ""));
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's plain types (UnityEngine and UnityEngine.Events): time, input set
-// by the host, an orthographic camera, the application (URLs and level loads are recorded and
-// printed), PlayerPrefs in memory, the log, vectors, art, sound, WWW on local files, and events.
+// by the host, an orthographic camera, the application (Android unless a test sets the platform;
+// URLs and level loads are recorded and printed), PlayerPrefs in memory, the log (a debug build
+// unless a test says otherwise), vectors, art, sound, WWW on local files, and events.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,8 +55,12 @@ namespace UnityEngine
 		}
 	}
 
+	public enum RuntimePlatform { Android, IPhonePlayer }
+
 	public static class Application
 	{
+		/// <summary>The device the game runs on; a test may set it.</summary>
+		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static int targetFrameRate;
 		public static string loadedLevelName = "";
 		public static readonly List<string> openedURLs = new List<string> ();
@@ -91,6 +96,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		/// <summary>True in the editor and in development builds; a test may set it.</summary>
+		public static bool isDebugBuild = true;
+
 		public static void Log (object message) => Console.WriteLine (message);
 
 		public static void LogError (object message) => Console.WriteLine ("Error: " + message);

@@ -61,6 +61,18 @@ public class AdsAndSocialTests
 		Game.Frame (2);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.True (VGLib.vgLib.checkStatusUnityAds ());
+
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Debug.isDebugBuild = false;
+		try {
+			Game.Load ();
+			Assert.Equal (("UNITY_ADS_IOS_GAME_ID", false), (Advertisement.gameId, Advertisement.testMode));
+			VGLib.vgLib.gameObject.SendMessage ("Awake");
+			Assert.Equal (("unity-ads-ios", true), (Advertisement.gameId, Advertisement.testMode));
+		} finally {
+			Application.platform = RuntimePlatform.Android;
+			Debug.isDebugBuild = true;
+		}
 	}
 
 	[Fact]
@@ -134,11 +146,11 @@ public class AdsAndSocialTests
 		Assert.Equal (new [] { 1, 1 }, Share (false));
 	}
 
-	static void OpenInvite (int friends)
+	static string OpenInvite (int friends, bool answered = true)
 	{
 		string file = Path.Combine (Path.GetTempPath (), "friends" + friends + ".json");
 		File.WriteAllText (file, "{\"data\":[" + string.Join (",", Enumerable.Range (1, friends).Select (i => "{\"id\":\"" + i + "\",\"name\":\"Friend " + i + "\",\"picture\":{\"data\":{\"url\":\"" + file.Replace ('\\', '/') + "\"}}}")) + "]}");
-		Environment.SetEnvironmentVariable ("FB_FRIENDS_FILE", file);
+		Environment.SetEnvironmentVariable ("FB_FRIENDS_FILE", answered ? file : null);
 		InviteHandler.inviteLoaded = false;
 		((IList)typeof (InviteHandler).GetField ("listInvites", BindingFlags.NonPublic | BindingFlags.Static).GetValue (null)).Clear ();
 		Game.Load ();
@@ -146,6 +158,7 @@ public class AdsAndSocialTests
 		PlayerPrefs.SetInt (GameController.KEY_UNLOCKED_LEVEL, 1);
 		Game.Get<Ads> ("Ads").Invicmnte ();
 		Game.Frame (2);
+		return file;
 	}
 
 	static List<FBAppRequestResult> SendInvites ()
@@ -161,7 +174,11 @@ public class AdsAndSocialTests
 	[Fact]
 	public void InvitingFriendsOpensTheNextLevelAndReloadsLevelScene ()
 	{
-		OpenInvite (3);
+		string file = OpenInvite (3, false);
+		Assert.False (Game.Open ("InviteButton"));
+		Environment.SetEnvironmentVariable ("FB_FRIENDS_FILE", file);
+		Game.Get<Ads> ("Ads").Invicmnte ();
+		Game.Frame (2);
 		Assert.True (Game.Open ("InvitePanel"));
 		Assert.Equal (4, GameController.action.GameState);
 		Assert.False (GoogleMobileAdsScript.advertise.bannerShown);

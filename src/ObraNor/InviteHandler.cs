@@ -184,6 +184,11 @@ namespace ObraNor{
 		void CallBackLoadInvitableFriends(FBResult result)
 		{
 			Debug.Log(result.Text);
+			// On a failed request nothing is listed, and the next StartInvite asks again.
+			if(result.Error != null) {
+				Debug.Log(result.Error);
+				return;
+			}
 			
 			Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
 			List<object> dataList = dict["data"] as List<object>;
@@ -325,8 +330,11 @@ namespace ObraNor{
 					bool cancel = false;
 					//handle  user cancel
 					var responseObject = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
-					// A missing key or a null response throws here. The empty catch then treats
-					// the dialog as not cancelled.
+					// An error or an empty response sent nothing, so it counts as a cancel.
+					if(result.Error != null || responseObject == null || responseObject.Count == 0) {
+						cancel = true;
+					}
+					// A missing key throws here. The empty catch then leaves cancel as it is.
 					try {
 						if(responseObject["cancelled"] != null ) {
 							if(System.Convert.ToString(responseObject["cancelled"]).Equals("True") || 
