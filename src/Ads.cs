@@ -37,7 +37,7 @@ public class Ads : MonoBehaviour {
 	}
 
 	//show invite popup
-	public void Invicmnte(){
+	public void InviteFriends(){
 		InviteHandler.instance.StartInviting ();
 	}
 	public void CloseInvite(){

@@ -15,9 +15,9 @@ public class SocialController
 	public static SocialController instance = null;
 
 	/// <summary>
-	/// Static login flags, set by OnAuth and OnAuthThenPost; LogoutFB clears IsAuntificated.
+	/// Static login flags, set by OnAuth and OnAuthThenPost; LogoutFB clears IsAuthenticated.
 	/// </summary>
-	public static bool IsAuntificated = false;
+	public static bool IsAuthenticated = false;
 	public static bool IsInitialized = false;
 
 	public void LoginFB ()
@@ -29,7 +29,7 @@ public class SocialController
 	public void LogoutFB ()
 	{
 		SA_Singleton<SPFacebook>.instance.Logout ();
-		IsAuntificated = false;
+		IsAuthenticated = false;
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ public class SocialController
 	/// </summary>
 	public void PostFB ()
 	{
-		if (SocialController.IsAuntificated) {
+		if (SocialController.IsAuthenticated) {
 			SA_Singleton<SPFacebook>.instance.OnPostingCompleteAction += OnPostFBComplete;
 			SA_Singleton<SPFacebook>.instance.Post (string.Empty, 
 			                                       VGLib.vgLib.dataInfo.facebook_share.link,
@@ -80,9 +80,9 @@ public class SocialController
 	{
 		IsInitialized = true;
 		if (SA_Singleton<SPFacebook>.instance.IsLoggedIn) {
-			IsAuntificated = true;
+			IsAuthenticated = true;
 		} else {
-			IsAuntificated = false;
+			IsAuthenticated = false;
 		}
 	}
 	
@@ -93,9 +93,9 @@ public class SocialController
 	{
 		IsInitialized = true;
 		if (SA_Singleton<SPFacebook>.instance.IsLoggedIn) {
-			IsAuntificated = true;
+			IsAuthenticated = true;
 		} else {
-			IsAuntificated = false;
+			IsAuthenticated = false;
 		}
 	}
 	
@@ -106,7 +106,7 @@ public class SocialController
 	{
 		SA_Singleton<SPFacebook>.instance.OnAuthCompleteAction -= OnAuthThenPost;
 		if (SA_Singleton<SPFacebook>.instance.IsLoggedIn) {
-			IsAuntificated = true;
+			IsAuthenticated = true;
 			PostFB ();
 		}
 	}

@@ -128,14 +128,14 @@ public class AdsAndSocialTests
 	public void ShareFromLoggedOutLogsInThenPostsOnce ()
 	{
 		Assert.Equal (new [] { 1, 1 }, Share (false));
-		Assert.True (SocialController.IsAuntificated);
+		Assert.True (SocialController.IsAuthenticated);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.Equal ("event Social / Click / facebook-share-successfull / 1", VGLib.vgLib.GA.hits.Last ());
 		int hits = VGLib.vgLib.GA.hits.Count;
 		SocialController.instance.LogoutFB ();
-		Assert.False (SocialController.IsAuntificated);
+		Assert.False (SocialController.IsAuthenticated);
 		SocialController.instance.LoginFB ();
-		Assert.True (SocialController.IsAuntificated);
+		Assert.True (SocialController.IsAuthenticated);
 		Assert.Equal (hits, VGLib.vgLib.GA.hits.Count);
 	}
 
@@ -156,7 +156,7 @@ public class AdsAndSocialTests
 		Game.Load ();
 		SA_Singleton<SPFacebook>.instance.Logout ();
 		PlayerPrefs.SetInt (GameController.KEY_UNLOCKED_LEVEL, 1);
-		Game.Get<Ads> ("Ads").Invicmnte ();
+		Game.Get<Ads> ("Ads").InviteFriends ();
 		Game.Frame (2);
 		return file;
 	}
@@ -177,7 +177,7 @@ public class AdsAndSocialTests
 		string file = OpenInvite (3, false);
 		Assert.False (Game.Open ("InviteButton"));
 		Environment.SetEnvironmentVariable ("FB_FRIENDS_FILE", file);
-		Game.Get<Ads> ("Ads").Invicmnte ();
+		Game.Get<Ads> ("Ads").InviteFriends ();
 		Game.Frame (2);
 		Assert.True (Game.Open ("InvitePanel"));
 		Assert.Equal (4, GameController.action.GameState);

@@ -261,7 +261,7 @@ namespace ObraNor{
 
 			// The plugin event unlocks the level only when the result names at least one
 			// recipient.
-			SA_Singleton<SPFacebook>.instance.OnAppRequestCompleteAction += AppRequestConpleteCallback;
+			SA_Singleton<SPFacebook>.instance.OnAppRequestCompleteAction += AppRequestCompleteCallback;
 
 			CallInvites(listIdToSend, totalDialog);
 			// This runs as soon as the first dialog is requested, not after all batches finish.
@@ -269,7 +269,7 @@ namespace ObraNor{
 
 		}
 
-		void AppRequestConpleteCallback( FBAppRequestResult result ) {
+		void AppRequestCompleteCallback( FBAppRequestResult result ) {
 			
 			if (result.IsSucceeded) {
 				Debug.Log ("App request succeeded");
