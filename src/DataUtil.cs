@@ -25,8 +25,7 @@ public class DataUtil
 	public static void SaveCartToPlayerPref(string key, Cart cart) {
 		try {
 			if (cart != null) {
-				string val = string.Empty;
-				val = cart.coin + ","
+				string val = cart.coin + ","
 					+ cart.boom + ","
 						+ cart.h_set + ","
 							+ cart.v_set + ","

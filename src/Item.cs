@@ -29,14 +29,14 @@ public class Item : MonoBehaviour {
 	private void setStar(int stars){
 		if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft || Input.deviceOrientation == DeviceOrientation.LandscapeRight) {
 			for (int i=1; i<stars; i++) {
-				GameObject go = (GameObject)GameObject.Instantiate (Star);
+				GameObject go = GameObject.Instantiate (Star);
 				go.transform.SetParent (transform, false);
 				RectTransform rect = go.GetComponent<RectTransform> ();
 				rect.anchoredPosition = new Vector2 (rect.anchoredPosition.x, rect.anchoredPosition.y + 15 * i);
 			}
 		} else {
 			for (int i=1; i<stars; i++) {
-				GameObject go = (GameObject)GameObject.Instantiate (Star);
+				GameObject go = GameObject.Instantiate (Star);
 				go.transform.SetParent (transform, false);
 				RectTransform rect = go.GetComponent<RectTransform> ();
 				rect.anchoredPosition = new Vector2 (rect.anchoredPosition.x + 15*i, rect.anchoredPosition.y);
@@ -46,8 +46,7 @@ public class Item : MonoBehaviour {
 
 	private string getLimit(string input, int limit){
 		if (input.Length > limit) {
-			int length = limit;
-			return input.Substring(0, length) + "...";
+			return input.Substring(0, limit) + "...";
 		}
 		return input;
 	}

@@ -71,7 +71,7 @@ namespace ObraNor{
 		void StartInvite () {
 			Ads.ads.OpenInvite ();
 			
-			btnSlctAll.GetComponent<Image>().sprite = stateSprites[0];
+			btnSlctAll.GetComponent<Image>().sprite = stateSprites[(int)ToggleState.Unchecked];
 			
 			// The invite button stays hidden until a friend list exists: from this instance, from
 			// the static cache, or after the Graph call returns.
@@ -135,7 +135,7 @@ namespace ObraNor{
 			
 			case ToggleState.Unchecked:
 				tglStateSlctAll = state;
-				btnSlctAll.GetComponent<Image>().sprite = stateSprites[0];
+				btnSlctAll.GetComponent<Image>().sprite = stateSprites[(int)ToggleState.Unchecked];
 				break;
 
 			case ToggleState.Partial:
@@ -153,7 +153,7 @@ namespace ObraNor{
 
 				if(atLeastOneIsOn && atLeastOneIsOff) {
 					tglStateSlctAll = state;
-					btnSlctAll.GetComponent<Image>().sprite = stateSprites[1];
+					btnSlctAll.GetComponent<Image>().sprite = stateSprites[(int)ToggleState.Partial];
 				} else if(atLeastOneIsOn && !atLeastOneIsOff) {
 					ChangeToggleState(ToggleState.Checked);
 				} else if(!atLeastOneIsOn && atLeastOneIsOff) {
@@ -163,7 +163,7 @@ namespace ObraNor{
 
 			case ToggleState.Checked:
 				tglStateSlctAll = state;
-				btnSlctAll.GetComponent<Image>().sprite = stateSprites[2];
+				btnSlctAll.GetComponent<Image>().sprite = stateSprites[(int)ToggleState.Checked];
 				break;
 			
 			}
@@ -216,7 +216,7 @@ namespace ObraNor{
 		}
 		
 		private void CreateListItemInvite(string id, string fName, string url="") {
-			ListItemInvite item = Instantiate(itemInvitePref) as ListItemInvite;
+			ListItemInvite item = Instantiate(itemInvitePref);
 			item.fId = id;
 			item.picUrl = url;
 			item.txtName.text = fName;
@@ -257,7 +257,7 @@ namespace ObraNor{
 
 			// Recipients go out in batches of 50, e.g. 120 selected gives ceil(2.4) = 3 dialogs of
 			// 50, 50 and 20.
-			int totalDialog = Mathf.CeilToInt ((float)listIdToSend.Count/50f);
+			int totalDialog = Mathf.CeilToInt (listIdToSend.Count/50f);
 
 			// The plugin event unlocks the level only when the result names at least one
 			// recipient.
@@ -370,7 +370,7 @@ namespace ObraNor{
 		/// </summary>
 		public void LoadData () {
 			for(int i=0;i<listInvites.Count;i++) {
-				ListItemInvite item = Instantiate(itemInvitePref) as ListItemInvite;
+				ListItemInvite item = Instantiate(itemInvitePref);
 				item.AssignValues(listInvites[i].fId, listInvites[i].picUrl, listInvites[i].txtName.text, listInvites[i].imgPic.sprite);
 				item.transform.SetParent(listInviteContainer.transform, false);
 				listInvites[i] = item;
